@@ -67,7 +67,7 @@ namespace MacroRecorder
 			int i = 1;
 
 			// obtain hotkey information
-			int keyCode = Convert.ToInt32(Registry.CurrentUser.OpenSubKey("Software\\Jitbit\\Macro Recorder").GetValue("Hotkey" + i.ToString() + "key", -1));
+			int keyCode = Convert.ToInt32(Registry.CurrentUser.CreateSubKey("Software\\Jitbit\\Macro Recorder").GetValue("Hotkey" + i.ToString() + "key", -1));
 
 			while(keyCode != -1)
 			{
