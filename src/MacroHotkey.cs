@@ -153,6 +153,7 @@ namespace MacroRecorder
 
             var dlg = new EditHotkeyForm() { EditedMacroHotkey = this };
             DialogResult result = dlg.ShowDialog(mainForm);
+            dlg.Dispose();
 
 			if(result == DialogResult.OK)
 				FormatListItem(item);

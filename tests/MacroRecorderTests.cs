@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace MacroRecorder.Tests
@@ -12,6 +13,11 @@ namespace MacroRecorder.Tests
 		public void SavedHotkeyIsListedAfterRestartAndSortsBothWays()
 		{
 			var hotkeys = new MacroHotkeyCollection(new MainForm());
+			// First start: no settings key yet
+			using(RegistryKey software = Registry.CurrentUser.CreateSubKey("Software"))
+				foreach(string maker in software.GetSubKeyNames())
+					software.DeleteSubKeyTree(maker + "\\Macro Recorder", false);
+			Assert.Empty(new MacroHotkeyCollection(null));
 			hotkeys.Add(new MacroHotkey(Keys.F5, Hotkey.HotkeyModifiers.Control | Hotkey.HotkeyModifiers.Shift, "a.mcr", true, null));
 			hotkeys.SaveHotkeysToRegistry();
 			try
