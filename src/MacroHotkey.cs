@@ -130,8 +130,7 @@ namespace MacroRecorder
 		/// </summary>
 		private MacroCommandsCollection LoadFromFile(PlaybackForm playForm)
 		{
-			var outputlist = MacroCommand.ReadCommandsFromFile(Macropath);
-			return new MacroCommandsCollection(playForm, outputlist);
+			return new MacroCommandsCollection(playForm, MacroCommand.ReadCommandsFromFile(Macropath));
 		}
 
 		/// <summary>

@@ -77,9 +77,7 @@ namespace MacroRecorder
 
 				bool isEnabled = (int)(Registry.CurrentUser.OpenSubKey("Software\\Jitbit\\Macro Recorder").GetValue("Hotkey" + i.ToString() + "enabled", 1)) == 1;
 
-				MacroHotkey key = new MacroHotkey((Keys)keyCode, mods, path, isEnabled, MainForm);
-
-				Add(key);
+				Add(new MacroHotkey((Keys)keyCode, mods, path, isEnabled, MainForm));
 				i++;
 
 				keyCode = Convert.ToInt32(Registry.CurrentUser.OpenSubKey("Software\\Jitbit\\Macro Recorder").GetValue("Hotkey" + i.ToString() + "key", -1));
@@ -109,7 +107,7 @@ namespace MacroRecorder
 				hotkey = this[i];
 				Registry.CurrentUser.CreateSubKey("Software\\Jitbit\\Macro Recorder").SetValue("Hotkey" + (i + 1).ToString() + "key", Convert.ToInt32(hotkey.KeyCode));
 				Registry.CurrentUser.CreateSubKey("Software\\Jitbit\\Macro Recorder").SetValue("Hotkey" + (i + 1).ToString() + "modifier", Convert.ToInt32(hotkey.Modifiers));
-				Registry.CurrentUser.CreateSubKey("Software\\Jitbit\\Macro Recorder").SetValue("Hotkey" + (i + 1).ToString() + "path", (string)hotkey.Macropath);
+				Registry.CurrentUser.CreateSubKey("Software\\Jitbit\\Macro Recorder").SetValue("Hotkey" + (i + 1).ToString() + "path", hotkey.Macropath);
 				Registry.CurrentUser.CreateSubKey("Software\\Jitbit\\Macro Recorder").SetValue("Hotkey" + (i + 1).ToString() + "enabled", (hotkey.IsEnabled ? 1 : 0));
 			}
 		}
