@@ -22,7 +22,7 @@ namespace MacroRecorder
 			Windows = 8
 		}
 
-		private const int WM_HOTKEY = 0x0312;
+		internal const int WM_HOTKEY = 0x0312;
 		private static int _lastId;
 		private readonly int _id = ++_lastId;
 		private readonly Control _windowControl;

@@ -24,7 +24,7 @@ namespace MacroRecorder
 			var lParam = (IntPtr)(fsModifiers | vk << 16);
 			if(_registered.Exists(m => m.LParam == lParam))
 				return false;
-			_registered.Add(Message.Create(hWnd, 0x0312, (IntPtr)id, lParam));
+			_registered.Add(Message.Create(hWnd, Hotkey.WM_HOTKEY, (IntPtr)id, lParam));
 			return true;
 		}
 
@@ -41,8 +41,8 @@ namespace MacroRecorder
 				if(m.Msg != 0x0100 && m.Msg != 0x0104)
 					return false;
 				Keys mods = Control.ModifierKeys;
-				int modifiers = ((mods & Keys.Alt) != 0 ? 1 : 0) | ((mods & Keys.Control) != 0 ? 2 : 0) | ((mods & Keys.Shift) != 0 ? 4 : 0);
-				var lParam = (IntPtr)(modifiers | ((int)m.WParam & 0xFFFF) << 16);
+				Hotkey.HotkeyModifiers modifiers = ((mods & Keys.Alt) != 0 ? Hotkey.HotkeyModifiers.Alt : 0) | ((mods & Keys.Control) != 0 ? Hotkey.HotkeyModifiers.Control : 0) | ((mods & Keys.Shift) != 0 ? Hotkey.HotkeyModifiers.Shift : 0);
+				var lParam = (IntPtr)((int)modifiers | ((int)m.WParam & 0xFFFF) << 16);
 				int index = _registered.FindIndex(h => h.LParam == lParam);
 				if(index < 0)
 					return false;
